@@ -1,0 +1,73 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class HPBar : MonoBehaviour
+{
+    [HideInInspector]
+    public float HP = 100f;
+    private float MaxHP;
+    //允许显示状态值的标志
+    private bool AllowToShowHP = false;
+    private GameObject CameraObj;
+
+    public Texture2D blood_red;//红色的血
+    public Texture2D blood_black;//黑色的血，就是血槽
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        CameraObj = GameObject.FindGameObjectWithTag("camera");
+        StartCoroutine(DealyToInitHP());
+    }
+
+    //为什么要延迟几帧再赋值给MaxHP，是因为前几秒血不满
+    IEnumerator DealyToInitHP()
+    {
+        yield return new WaitForSeconds(0.1f);
+        MaxHP = HP;
+    }
+
+    //计算伤害
+    public void ComputeDamge(float HPdown)
+    {
+        HP -= HPdown;
+        //只有还没有死的情况下才显示状态值，并且延迟一会儿再销毁血量条
+        if (HP > 0)
+        {
+            AllowToShowHP = true;
+            StartCoroutine(DelayToHideBloodBarShow());
+        }
+    }
+
+    IEnumerator DelayToHideBloodBarShow()
+    {
+        yield return new WaitForSeconds(1.5f);
+        AllowToShowHP = false;
+    }
+
+    private void OnGUI()
+    {
+        if (AllowToShowHP)
+        {
+            Vector3 pos = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
+            Vector2 pos2 = CameraObj.GetComponent<Camera>().WorldToScreenPoint(pos);
+            pos2 = new Vector2(pos2.x, Screen.height - pos2.y);
+            float affect1 = MaxHP / 4;
+            if (affect1 < 100)
+            {
+                affect1 = 100;
+            }
+            float A = Screen.width * affect1 / 1280;
+            float B = A / 10;
+            if (HP < 0)
+            {
+                HP = 0;
+            }
+            //C是一个改变值，HP越少条越短
+            float C = A * HP / MaxHP;
+            GUI.DrawTexture(new Rect(pos2.x - A / 2, pos2.y - B, A, B), blood_black);
+            GUI.DrawTexture(new Rect(pos2.x - A / 2, pos2.y - B, C, B), blood_red);
+        }
+    }
+}

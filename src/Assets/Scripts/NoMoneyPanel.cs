@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class NoMoneyPanel : MonoBehaviour
+{
+    private void Awake()
+    {
+    }
+
+    public void Show(bool isShow)
+    {
+        gameObject.SetActive(isShow);
+    }
+
+  
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
