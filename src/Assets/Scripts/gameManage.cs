@@ -35,6 +35,7 @@ public class gameManage : MonoBehaviour
     }
     public void niceHit()
     {
+        StartCoroutine(waitNiceHit());
     }
     IEnumerator waitNiceHit()
     {
