@@ -11,17 +11,17 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public float mass = 1f, drag;
+        public float drag;
         Vector3 force;
 
         public void AddForce(Vector3 f) => force += f;
         public void AddRelativeForce(Vector3 f) => AddForce(transform.rotation * f);
 
-        // one physics step: forces and gravity change the velocity, the body moves by it
+        // one physics step of a body of mass 1: forces and gravity change the velocity, the body moves by it
         internal void Step()
         {
             float dt = Time.deltaTime;
-            velocity += (force / mass + (useGravity ? new Vector3(0, -9.81f) : Vector3.zero)) * dt;
+            velocity += (force + (useGravity ? new Vector3(0, -9.81f) : Vector3.zero)) * dt;
             velocity *= Math.Max(0f, 1f - drag * dt);
             force = Vector3.zero;
             transform.position += velocity * dt;
