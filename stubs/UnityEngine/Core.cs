@@ -21,12 +21,12 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            var t = ((GameObject)(Object)original).transform;
+            var t = (original as GameObject).transform;
             return Instantiate(original, t.position, t.rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)(Object)Host.Instantiate((GameObject)(Object)original, position, rotation);
+            (T)(Object)Host.Instantiate(original as GameObject, position, rotation);
 
         public static void Destroy(Object obj, float t = 0f)
         {
@@ -35,7 +35,7 @@ namespace UnityEngine
 
         public static void DestroyObject(Object obj) => Destroy(obj);
 
-        public static void DontDestroyOnLoad(Object obj) => ((obj as Component)?.gameObject ?? (GameObject)obj).keep = true;
+        public static void DontDestroyOnLoad(Object obj) => ((GameObject)obj).keep = true;
     }
 
     public sealed class GameObject : Object
