@@ -172,13 +172,19 @@ namespace UnityEngine
             var key = (target.GetType(), message);
             if (!methods.TryGetValue(key, out var m))
                 methods[key] = m = key.Item1.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return m != null && Try(() => !(m.Invoke(target, args) is false));
+        }
+
+        static bool Try(Func<bool> step)
+        {
             try
             {
-                return m != null && !(m.Invoke(target, args) is false);
+                return step();
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " " + e.InnerException.StackTrace?.Split('\n')[0].Trim());
+                var x = (e as TargetInvocationException)?.InnerException ?? e;
+                Debug.LogError(x.GetType().Name + ": " + x.Message + " " + x.StackTrace?.Split('\n')[0].Trim());
                 return false;
             }
         }
@@ -187,7 +193,7 @@ namespace UnityEngine
         {
             routines.Remove(r);
             r.frame = frame;
-            if (!Call(r.body, "MoveNext")) return;
+            if (!Try(r.body.MoveNext)) return;
             r.until = Time.time + (r.body.Current is WaitForSeconds w ? w.seconds : 0);
             routines.Add(r);
         }
