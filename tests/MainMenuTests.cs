@@ -100,7 +100,7 @@ public class MainMenuTests : GameTest
     public void SavedProgress_SurvivesARestart_AndTheFirstBodyAndToolAreOwned()
     {
         Assert.Equal(1, CustomPlayerPref.Instance.GetSpecialBodyNum(1));
-        Assert.Equal(1, CustomPlayerPref.Instance.GetSpeicalToolNum(1));
+        Assert.Equal(1, CustomPlayerPref.Instance.GetSpecialToolNum(1));
         Assert.Equal(1, CustomPlayerPref.Instance.GetCurUseBodyId());
         Assert.Equal(1, CustomPlayerPref.Instance.GetCurUseToolId());
         Run("key Insert");

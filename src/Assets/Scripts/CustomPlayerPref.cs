@@ -19,9 +19,9 @@ public class CustomPlayerPref : MonoBehaviour
         {
             SetSpecialBodyNum(1);
         }
-        if (GetSpeicalToolNum(1) == 0)
+        if (GetSpecialToolNum(1) == 0)
         {
-            SetSpeicalToolNum(1);
+            SetSpecialToolNum(1);
         }
     }
     public int GetLevel()
@@ -67,11 +67,11 @@ public class CustomPlayerPref : MonoBehaviour
     {
         PlayerPrefs.SetInt("bodyUse", bodyId);
     }
-    public int GetSpeicalToolNum(int toolId)
+    public int GetSpecialToolNum(int toolId)
     {
         return PlayerPrefs.GetInt("tool" + toolId);
     }
-    public void SetSpeicalToolNum(int toolId)
+    public void SetSpecialToolNum(int toolId)
     {
         PlayerPrefs.SetInt("tool" + toolId,1);
     }

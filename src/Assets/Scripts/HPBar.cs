@@ -18,18 +18,18 @@ public class HPBar : MonoBehaviour
     void Start()
     {
         CameraObj = GameObject.FindGameObjectWithTag("camera");
-        StartCoroutine(DealyToInitHP());
+        StartCoroutine(DelayToInitHP());
     }
 
     //为什么要延迟几帧再赋值给MaxHP，是因为前几秒血不满
-    IEnumerator DealyToInitHP()
+    IEnumerator DelayToInitHP()
     {
         yield return new WaitForSeconds(0.1f);
         MaxHP = HP;
     }
 
     //计算伤害
-    public void ComputeDamge(float HPdown)
+    public void ComputeDamage(float HPdown)
     {
         HP -= HPdown;
         //只有还没有死的情况下才显示状态值，并且延迟一会儿再销毁血量条

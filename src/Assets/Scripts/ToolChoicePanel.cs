@@ -72,7 +72,7 @@ public class ToolChoicePanel : MonoBehaviour
         Debug.Log("点击购买：" + ToolId + " 工具");
         //如果已经购买过 那么 就不要钱交，否则扣除钱
 
-        if (CustomPlayerPref.Instance.GetSpeicalToolNum(ToolId) == 1) //购买过
+        if (CustomPlayerPref.Instance.GetSpecialToolNum(ToolId) == 1) //购买过
         {
             if (CustomPlayerPref.Instance.GetCurUseToolId() != ToolId)
             {
@@ -92,7 +92,7 @@ public class ToolChoicePanel : MonoBehaviour
                     MainGameManager.Instance.UpdateMainUICoinCount(coinNum);
                 }
 
-                CustomPlayerPref.Instance.SetSpeicalToolNum(ToolId);
+                CustomPlayerPref.Instance.SetSpecialToolNum(ToolId);
 
                 if (MainGameManager.Instance != null)
                 {
@@ -141,9 +141,9 @@ public class ToolChoicePanel : MonoBehaviour
         attackText.text = "攻击力:" + curSelectPlayerToolInfo.attack;
 
         //判断当前编号对应工具 是否已经购买过了
-        int speicalToolNum = CustomPlayerPref.Instance.GetSpeicalToolNum(toolId);
-        priceText.gameObject.SetActive(speicalToolNum == 1 ? false : true);
-        buyText.text = speicalToolNum == 1 ? "使用" : "购买";
+        int specialToolNum = CustomPlayerPref.Instance.GetSpecialToolNum(toolId);
+        priceText.gameObject.SetActive(specialToolNum == 1 ? false : true);
+        buyText.text = specialToolNum == 1 ? "使用" : "购买";
         if (toolId == CustomPlayerPref.Instance.GetCurUseToolId())
         {
             buyText.text = "使用中";
