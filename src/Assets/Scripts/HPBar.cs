@@ -51,23 +51,23 @@ public class HPBar : MonoBehaviour
         if (AllowToShowHP)
         {
             Vector3 pos = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-            Vector2 pos2 = CameraObj.GetComponent<Camera>().WorldToScreenPoint(pos);
-            pos2 = new Vector2(pos2.x, Screen.height - pos2.y);
+            Vector2 startPos = CameraObj.GetComponent<Camera>().WorldToScreenPoint(pos);
+            startPos = new Vector2(startPos.x, Screen.height - startPos.y);
             float affect1 = MaxHP / 4;
             if (affect1 < 100)
             {
                 affect1 = 100;
             }
-            float A = Screen.width * affect1 / 1280;
-            float B = A / 10;
+            float width = Screen.width * affect1 / 1280;
+            float height = width / 10;
             if (HP < 0)
             {
                 HP = 0;
             }
             //C是一个改变值，HP越少条越短
-            float C = A * HP / MaxHP;
-            GUI.DrawTexture(new Rect(pos2.x - A / 2, pos2.y - B, A, B), blood_black);
-            GUI.DrawTexture(new Rect(pos2.x - A / 2, pos2.y - B, C, B), blood_red);
+            float C = width * HP / MaxHP;
+            GUI.DrawTexture(new Rect(startPos.x - width / 2, startPos.y - height, width, height), blood_black);
+            GUI.DrawTexture(new Rect(startPos.x - width / 2, startPos.y - height, C, height), blood_red);
         }
     }
 }
