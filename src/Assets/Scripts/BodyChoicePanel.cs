@@ -71,7 +71,7 @@ public class BodyChoicePanel : MonoBehaviour
         healthText.text = "血量:" + curSelectPlayerBodyInfo.health;
 
         int num = CustomPlayerPref.Instance.GetSpecialBodyNum(bodyId);
-        priceText.gameObject.SetActive(num == 1 ? false : true);
+        priceText.gameObject.SetActive(num != 1);
         buyText.text = num == 1 ? "使用" : "购买";
         if (bodyId == CustomPlayerPref.Instance.GetCurUseBodyId())
         {

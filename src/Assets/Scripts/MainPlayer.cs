@@ -43,7 +43,7 @@ public class MainPlayer : MonoBehaviour
         tempToolObj = Instantiate(toolPrefabs[toolId - 1], transform.position, transform.rotation);
         tempToolObj.transform.SetParent(transform.parent);
         tempToolObj.transform.eulerAngles += new Vector3(0, 90, 0);
-        tempToolObj.GetComponent<HingeJoint>().connectedBody = transform.gameObject.GetComponent<Rigidbody>();
+        tempToolObj.GetComponent<HingeJoint>().connectedBody = GetComponent<Rigidbody>();
     }
 
 

@@ -142,7 +142,7 @@ public class ToolChoicePanel : MonoBehaviour
 
         //判断当前编号对应工具 是否已经购买过了
         int specialToolNum = CustomPlayerPref.Instance.GetSpecialToolNum(toolId);
-        priceText.gameObject.SetActive(specialToolNum == 1 ? false : true);
+        priceText.gameObject.SetActive(specialToolNum != 1);
         buyText.text = specialToolNum == 1 ? "使用" : "购买";
         if (toolId == CustomPlayerPref.Instance.GetCurUseToolId())
         {

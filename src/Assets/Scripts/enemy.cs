@@ -45,7 +45,7 @@ public class enemy : MonoBehaviour
         gm = GameObject.FindGameObjectWithTag("gameManage").GetComponent<gameManage>();
         GetComponent<HPshow>().HP = HP;
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
-        targetPoint = (Instantiate(Resources.Load("targetPoint") as GameObject, player.position, Quaternion.identity)).transform;
+        targetPoint = Instantiate(Resources.Load("targetPoint") as GameObject, player.position, Quaternion.identity).transform;
         targetPoint.gameObject.GetComponent<FollowTarget>().smoothTime = smoothFollowTime;
         targetPoint.gameObject.GetComponent<FollowTarget>().target = player;
         rig = GetComponent<Rigidbody>();
@@ -94,9 +94,7 @@ public class enemy : MonoBehaviour
                 gm.niceHit();
 
             }
-            ContactPoint point = collisionInfo.contacts[0];
-            Vector3 pos = point.point;
-            Instantiate(Resources.Load("FX/FX_hit") as GameObject, pos, Quaternion.identity);
+            Instantiate(Resources.Load("FX/FX_hit") as GameObject, collisionInfo.contacts[0].point, Quaternion.identity);
             hitDO = true;
             StartCoroutine(waitHitDO());
         }

@@ -16,7 +16,7 @@ public class GamePanel : MonoBehaviour
         {
             coinCount = value;
             CustomPlayerPref.Instance.SetCoinNum(value);
-            coinNumText.text = string.Empty + value; 
+            coinNumText.text = value.ToString(); 
         }
     }
     public int Level
