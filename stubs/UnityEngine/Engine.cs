@@ -181,7 +181,7 @@ namespace UnityEngine
     // saved values, kept as "key=value" lines in File so that progress survives a restart
     public static class PlayerPrefs
     {
-        public static string File = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "playerprefs.txt");
+        public static string File = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "playerprefs.txt");
         internal static Dictionary<string, int> values;
 
         static Dictionary<string, int> Values => values ??= System.IO.File.Exists(File)
