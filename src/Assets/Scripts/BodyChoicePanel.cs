@@ -70,9 +70,9 @@ public class BodyChoicePanel : MonoBehaviour
         img.sprite = curSelectPlayerBodyInfo.sprite;
         healthText.text = "血量:" + curSelectPlayerBodyInfo.health;
 
-        int num = CustomPlayerPref.Instance.GetSpecialBodyNum(bodyId);
-        priceText.gameObject.SetActive(num != 1);
-        buyText.text = num == 1 ? "使用" : "购买";
+        int specialBodyNum = CustomPlayerPref.Instance.GetSpecialBodyNum(bodyId);
+        priceText.gameObject.SetActive(specialBodyNum != 1);
+        buyText.text = specialBodyNum == 1 ? "使用" : "购买";
         if (bodyId == CustomPlayerPref.Instance.GetCurUseBodyId())
         {
             buyText.text = "使用中";
